@@ -203,6 +203,9 @@ public class RaceTests
 		Assert.Equal(1.44f,audio.pitch,3);
 		Run("set Peter AICarScript.wheelRL.rpm 125","wait 0.05");
 		Assert.Equal(1.36f,audio.pitch,3);
+		// 270 is past the last ratio (250): the pitch goes on rising in the top gear.
+		Run("set Peter AICarScript.wheelRL.rpm 1875","wait 0.05");
+		Assert.Equal(2.4f,audio.pitch,3);
 	}
 
 	[Fact]

@@ -61,8 +61,8 @@ public class AICarScript : MonoBehaviour
 		// First, find range of sounds
 		int gearNum=0;
 		// Finds the first gear whose ratio exceeds currentSpeed, so gearRatio must be in ascending
-		// order.
-		for(;gearNum<gearRatio.Length;gearNum++)
+		// order. At or above the last ratio it stays in the top gear.
+		for(;gearNum<gearRatio.Length-1;gearNum++)
 		{
 			if(gearRatio[gearNum]>currentSpeed)
 			{
