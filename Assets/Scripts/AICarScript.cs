@@ -50,9 +50,9 @@ public class AICarScript : MonoBehaviour
 		Component[] pathTransform=pathGroup.GetComponentsInChildren(typeof(Transform));
 		path=new UnityScript.Lang.Array();
 		
-		for(var path_obj=0;path_obj<pathTransform.Length;path_obj++)
+		for(var i=0;i<pathTransform.Length;i++)
 		{
-			path.Add(pathTransform[path_obj] as Transform);
+			path.Add(pathTransform[i]);
 		}
 	}
 
@@ -100,8 +100,6 @@ public class AICarScript : MonoBehaviour
 		Transform path_obj=path[currentPathObj] as Transform;
 		
 		//Special Steering
-		var relativeVector = path_obj.position-transform.position;
-		var fwVector = transform.forward;
 		var relPos = transform.InverseTransformPoint(path_obj.position);
 		// The bearing to the waypoint in degrees: 0 is straight ahead and positive is to the
 		// right.
@@ -138,7 +136,7 @@ public class AICarScript : MonoBehaviour
 	{
 		Transform path_obj=path[currentPathObj] as Transform;
 		
-		Vector3 relativevector = transform.InverseTransformPoint(new Vector3(path_obj.position.x, path_obj.position.y, path_obj.position.z));
+		Vector3 relativevector = transform.InverseTransformPoint(path_obj.position);
 		// This is the sine of the bearing, so a waypoint straight to the side gives full maxSteer.
 		// For a waypoint at local (5,0,5) with maxSteer 15, this gives 15*0.707 ≈ 10.6.
 		float steer=maxSteer * (relativevector.x / relativevector.magnitude);
@@ -205,16 +203,16 @@ public class AICarScript : MonoBehaviour
 	{
 	
      // The car needs children named partical1..partical4, each with a ParticleEmitter.
-     Transform newChild1=transform.Find("partical1") as Transform;
+     Transform newChild1=transform.Find("partical1");
 	 ParticleEmitter partSys1=(ParticleEmitter)newChild1.GetComponent(typeof(ParticleEmitter));
 
-	 Transform newChild2=transform.Find("partical2") as Transform;
+	 Transform newChild2=transform.Find("partical2");
 	 ParticleEmitter partSys2=(ParticleEmitter)newChild2.GetComponent(typeof(ParticleEmitter));
 
-	 Transform newChild3=transform.Find("partical3") as Transform;
+	 Transform newChild3=transform.Find("partical3");
 	 ParticleEmitter partSys3=(ParticleEmitter)newChild3.GetComponent(typeof(ParticleEmitter));
 
-	 Transform newChild4=transform.Find("partical4") as Transform;
+	 Transform newChild4=transform.Find("partical4");
 	 ParticleEmitter partSys4=(ParticleEmitter)newChild4.GetComponent(typeof(ParticleEmitter));
      // collided1 is static, so it is shared by every instance tagged Quad-1. Once it is set, their
      // exhaust is switched off.
@@ -240,16 +238,16 @@ public class AICarScript : MonoBehaviour
 	
 	public void  getParticalSystem2()
 	{
-	    Transform newChild1=transform.Find("partical1") as Transform;
+	    Transform newChild1=transform.Find("partical1");
 	 ParticleEmitter partSys1=(ParticleEmitter)newChild1.GetComponent(typeof(ParticleEmitter));
 
-	 Transform newChild2=transform.Find("partical2") as Transform;
+	 Transform newChild2=transform.Find("partical2");
 	 ParticleEmitter partSys2=(ParticleEmitter)newChild2.GetComponent(typeof(ParticleEmitter));
 
-	 Transform newChild3=transform.Find("partical3") as Transform;
+	 Transform newChild3=transform.Find("partical3");
 	 ParticleEmitter partSys3=(ParticleEmitter)newChild3.GetComponent(typeof(ParticleEmitter));
 
-	 Transform newChild4=transform.Find("partical4") as Transform;
+	 Transform newChild4=transform.Find("partical4");
 	 ParticleEmitter partSys4=(ParticleEmitter)newChild4.GetComponent(typeof(ParticleEmitter));
      if(!collided2)
      {
@@ -273,16 +271,16 @@ public class AICarScript : MonoBehaviour
 
 	public void  getParticalSystem3()
 	{
-	    Transform newChild1=transform.Find("partical1") as Transform;
+	    Transform newChild1=transform.Find("partical1");
 	 ParticleEmitter partSys1=(ParticleEmitter)newChild1.GetComponent(typeof(ParticleEmitter));
 
-	 Transform newChild2=transform.Find("partical2") as Transform;
+	 Transform newChild2=transform.Find("partical2");
 	 ParticleEmitter partSys2=(ParticleEmitter)newChild2.GetComponent(typeof(ParticleEmitter));
 
-	 Transform newChild3=transform.Find("partical3") as Transform;
+	 Transform newChild3=transform.Find("partical3");
 	 ParticleEmitter partSys3=(ParticleEmitter)newChild3.GetComponent(typeof(ParticleEmitter));
 
-	 Transform newChild4=transform.Find("partical4") as Transform;
+	 Transform newChild4=transform.Find("partical4");
 	 ParticleEmitter partSys4=(ParticleEmitter)newChild4.GetComponent(typeof(ParticleEmitter));
      if(!collided3)
      {
