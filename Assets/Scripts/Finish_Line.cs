@@ -34,19 +34,19 @@ public class Finish_Line : MonoBehaviour {
         }
         if (col.gameObject.tag == "Finish")
         {
-            string coines = PlayerPrefs.GetString(key);
+            string checkPoints = PlayerPrefs.GetString(key);
          
             // The key holds passed checkpoint names joined by commas, e.g. "2,1,3"; the lap counts
             // once "1", "2" and "3" are all present, in any order.
-            string[] _split = coines.Split(new char[] { ',' });
-            ArrayList coins = new ArrayList(_split);
+            string[] _split = checkPoints.Split(new char[] { ',' });
+            ArrayList checkPointList = new ArrayList(_split);
         
-            if (coins.Contains("1") && coins.Contains("2") && coins.Contains("3"))
+            if (checkPointList.Contains("1") && checkPointList.Contains("2") && checkPointList.Contains("3"))
             {
-                int trace = PlayerPrefs.GetInt("time", 0);
+                int bestTime = PlayerPrefs.GetInt("time", 0);
                 // A stored 0 means no best yet. An equal or lower total replaces it: best 95, lap
                 // 90 stores 90.
-                if (LapTimer.totTime <= trace || trace == 0)
+                if (LapTimer.totTime <= bestTime || bestTime == 0)
                 {
                     PlayerPrefs.SetInt("time", LapTimer.totTime);
                 }
@@ -64,25 +64,25 @@ public class Finish_Line : MonoBehaviour {
         if (col.gameObject.tag == "CheckPoint")
         {
    
-            string coines = PlayerPrefs.GetString(key);
-            string[] _split = coines.Split(new char[] { ',' });
-            ArrayList coins = new ArrayList(_split);
-            if (coines == string.Empty || coines == null)
+            string checkPoints = PlayerPrefs.GetString(key);
+            string[] _split = checkPoints.Split(new char[] { ',' });
+            ArrayList checkPointList = new ArrayList(_split);
+            if (checkPoints == string.Empty || checkPoints == null)
             {
-                coines = col.gameObject.name;
+                checkPoints = col.gameObject.name;
             }
             else
             {
                 // Names already listed are not appended, so passing a checkpoint twice leaves the
                 // string unchanged.
-                if (!coins.Contains(col.gameObject.name))
+                if (!checkPointList.Contains(col.gameObject.name))
                 {
-                    coines = coines + "," + col.gameObject.name;
+                    checkPoints = checkPoints + "," + col.gameObject.name;
                 }
             }
 
 
-            PlayerPrefs.SetString(key, coines);
+            PlayerPrefs.SetString(key, checkPoints);
             notificationMassage.text = col.gameObject.name + " Check Point";
             Invoke("removeMassage", 1.0f);
         }
@@ -142,16 +142,16 @@ public class Finish_Line : MonoBehaviour {
         }
 		if(col.gameObject.tag=="Finish")
 		{
-            string coines = PlayerPrefs.GetString(key);
-			string[] _split = coines.Split(new char[]{','});
-			ArrayList coins =new ArrayList(_split);
+            string checkPoints = PlayerPrefs.GetString(key);
+			string[] _split = checkPoints.Split(new char[]{','});
+			ArrayList checkPointList =new ArrayList(_split);
           
-            if (coins.Contains("1") && coins.Contains("2") && coins.Contains("3"))
+            if (checkPointList.Contains("1") && checkPointList.Contains("2") && checkPointList.Contains("3"))
             {
-                int trace = PlayerPrefs.GetInt("time",0);
+                int bestTime = PlayerPrefs.GetInt("time",0);
 
 
-                if (LapTimer.totTime <= trace || trace==0)
+                if (LapTimer.totTime <= bestTime || bestTime==0)
                 {
                     PlayerPrefs.SetInt("time", LapTimer.totTime);
                 }
@@ -166,28 +166,28 @@ public class Finish_Line : MonoBehaviour {
                 notificationMassage.text = "";
                 Invoke("removeMassage", 1.0f);
             }
-			Debug.Log(coines);
+			Debug.Log(checkPoints);
 		}
         if (col.gameObject.tag == "CheckPoint")
         {
     
-			string coines = PlayerPrefs.GetString(key);
-			string[] _split = coines.Split(new char[]{','});
-			ArrayList coins =new ArrayList(_split);
-			if(coines==string.Empty || coines== null)
+			string checkPoints = PlayerPrefs.GetString(key);
+			string[] _split = checkPoints.Split(new char[]{','});
+			ArrayList checkPointList =new ArrayList(_split);
+			if(checkPoints==string.Empty || checkPoints== null)
 			{
-                coines = col.gameObject.name;
+                checkPoints = col.gameObject.name;
 			}
 			else
 			{
-				if(!coins.Contains(col.gameObject.name))
+				if(!checkPointList.Contains(col.gameObject.name))
 				{
-                    coines = coines + "," + col.gameObject.name;
+                    checkPoints = checkPoints + "," + col.gameObject.name;
 				}
 			}
            
 			
-            PlayerPrefs.SetString(key, coines);
+            PlayerPrefs.SetString(key, checkPoints);
             notificationMassage.text = col.gameObject.name + " Completed";
             Invoke("removeMassage", 1.0f);
 		}
