@@ -75,7 +75,7 @@ public class RaceTests
 	{
 		Run("wait 0.05");
 		LapTimer.totTime=seconds;
-		Of<LapTimer>("GameManager").setMinHour();
+		Of<LapTimer>("GameManager").setMinSec();
 		Assert.Contains("gameTime \""+text+"\"",Run("wait 0.05"));
 	}
 
@@ -229,9 +229,9 @@ public class RaceTests
 	public void BridgeSetsFlagsOnEnterAndStayAndClearsThemOnExit()
 	{
 		Run("wait 0.05","enter Player Bridge","enter John/driverCollider1 Bridge");
-		Assert.True(BridgeCollider.collideder && AICarScript.collided1);
+		Assert.True(BridgeCollider.collided && AICarScript.collided1);
 		Run("exit Player Bridge","exit John/driverCollider1 Bridge");
-		Assert.False(BridgeCollider.collideder || AICarScript.collided1);
+		Assert.False(BridgeCollider.collided || AICarScript.collided1);
 		Run("stay John/driverCollider1 Bridge");
 		Assert.True(AICarScript.collided1);
 		Run("exit John/driverCollider1 Bridge");

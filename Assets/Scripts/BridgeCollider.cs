@@ -5,7 +5,7 @@ using UnityEngine;
 /// instances share the same flags.
 /// </summary>
 public class BridgeCollider : MonoBehaviour {
-	public static bool collideder;
+	public static bool collided;
 
 	void Start () {
 
@@ -16,7 +16,7 @@ public class BridgeCollider : MonoBehaviour {
 	void OnTriggerEnter(Collider other){
 
 		if (other.gameObject.tag=="Player") {
-			collideder=true;
+			collided=true;
 		}
 		if(other.gameObject.name=="driverCollider1"){
 			AICarScript.collided1=true;
@@ -30,7 +30,7 @@ public class BridgeCollider : MonoBehaviour {
 	}
 	void OnTriggerExit(Collider other){
 		if (other.gameObject.tag=="Player") {
-			collideder=false;
+			collided=false;
 		}
 		if(other.gameObject.name=="driverCollider1"){
 			AICarScript.collided1=false;
@@ -48,7 +48,7 @@ public class BridgeCollider : MonoBehaviour {
 	/// </summary>
 	void OnTriggerStay(Collider other){
 		if (other.gameObject.tag=="Player") {
-			collideder=true;
+			collided=true;
 		}
 		if(other.gameObject.name=="driverCollider1"){
 			AICarScript.collided1=true;

@@ -192,12 +192,12 @@ public class LapTimer : MonoBehaviour {
 	 	yield return new WaitForSeconds(1);
 		totTime+= 1;
 		
-		setMinHour();
+		setMinSec();
 	}
 	}
 	
 
-	public void setMinHour()
+	public void setMinSec()
 	{
 	// 125 seconds shows as "02:05". Minutes beyond 99 show three digits.
 	int sec=totTime%60;
