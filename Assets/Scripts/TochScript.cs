@@ -1,8 +1,5 @@
 using UnityEngine;
 
-/// <summary>
-/// Serializable lets these enums show in the Unity inspector.
-/// </summary>
 [System.Serializable]
 [ExecuteInEditMode]
 public class TochScript : MonoBehaviour 

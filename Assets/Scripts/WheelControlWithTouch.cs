@@ -1,5 +1,7 @@
 using UnityEngine;
 
+// Serializable lets these enums show in the Unity inspector.
+
 [System.Serializable]
 public enum Teams
 {
@@ -43,12 +45,12 @@ public enum click_statess_player
 	down_d
 }
 
+/// <summary>
+/// Mirrored by wheelTypes below; members keep matching order.
+/// </summary>
 [System.Serializable]
 public enum wheelType
 {
-    /// <summary>
-    /// Mirrored by wheelTypes below; members keep matching order.
-    /// </summary>
     Steer,
     SteerAndMotor,
     Motor,
